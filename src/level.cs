@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum level
+{
+    anorganik,
+    organik,
+    timer,
+    sorting,
+    end
+
+}
