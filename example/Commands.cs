@@ -75,9 +75,8 @@ public static class Commands
         if (Host.Scene == "Game")
         {
             Transform player = Scenes.Player.transform, map = Scenes.Minimap.transform;
-            screen.Append($"\nplayer {player.position} yaw {player.eulerAngles.y:0} | cursor {Cursor.lockState}"
-                + $" | orbit {Scenes.Camera.m_XAxis.m_MaxSpeed}/{Scenes.Camera.m_YAxis.m_MaxSpeed}"
-                + $" | minimap {map.position} yaw {map.eulerAngles.y:0} | sea volume {Scenes.Sea.volume:0.000}");
+            var camera = Scenes.Camera;
+            screen.Append(FormattableString.Invariant($"\nplayer {player.position} yaw {player.eulerAngles.y:0} | cursor {Cursor.lockState} | orbit {camera.m_XAxis.m_MaxSpeed}/{camera.m_YAxis.m_MaxSpeed} | minimap {map.position} yaw {map.eulerAngles.y:0} | sea volume {Scenes.Sea.volume:0.000}"));
         }
         return screen.ToString();
     }

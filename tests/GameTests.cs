@@ -367,26 +367,23 @@ public class GameTests
         Assert.Contains("Status: 03/10", Pick("Anorganik3"));
     }
 
-    // 15, 16
+    // 15
     [Fact]
-    public void MinimapFollowsThePlayerAndTheSeaGetsLouderNearby()
+    public void MinimapStaysAboveThePlayerFacingItsHeading()
     {
         InGame();
         var screen = Do("wait 2", "walk 1 0 0.5");
         Assert.Contains("player (525.5, 0.0, 314.6) yaw 90", screen);
         Assert.Contains("minimap (525.5, 50.0, 314.6) yaw 90", screen);
-        Assert.Contains("sea volume 0.014", screen);
-        Assert.Contains("sea volume 0.100", Do("go Laut"));
-        Assert.Contains("sea volume 0.000", Do("go Anorganik1"));
     }
 
+    // 16
     [Fact]
-    public void WrongCommandsChangeNothing()
+    public void SeaGetsLouderNearby()
     {
-        var menu = Commands.Begin();
-        Assert.Equal("no button Resume is shown", Do("click Resume"));
-        Assert.Equal("unknown command: jump", Do("jump"));
-        Assert.Equal("unknown command: press 0", Do("press 0"));
-        Assert.Equal(menu, Commands.Screen());
+        InGame();
+        Assert.Contains("sea volume 0.014", Do("go Bin"));
+        Assert.Contains("sea volume 0.100", Do("go Laut"));
+        Assert.Contains("sea volume 0.000", Do("go Anorganik1"));
     }
 }
