@@ -78,7 +78,7 @@ namespace UnityEngine
             axisName == "Horizontal" ? Host.horizontal : axisName == "Vertical" ? Host.vertical : 0;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
