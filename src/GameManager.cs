@@ -62,8 +62,9 @@ public class GameManager : MonoBehaviour
 
     void Update()
     {
-        // isPick freezes the player's movement until prepareLevel has finished the hand-in.
-        if (inRange && Input.GetKeyDown(KeyCode.Space))
+        // isPick freezes the player's movement until prepareLevel has finished the hand-in, and
+        // keeps a second Space from starting another hand-in meanwhile.
+        if (inRange && !isMove.isPick && Input.GetKeyDown(KeyCode.Space))
         {
             isMove.isPick = true;
             isMove.playerAnim.SetTrigger("idle");
@@ -228,8 +229,9 @@ public class GameManager : MonoBehaviour
             playerPos.position = new Vector3(519.5f, 26.3f, 314.6f);
             yield return new WaitForSeconds(1f);
             transition.SetBool("start", false);
-            // The timer stage's clock starts only after the fade has cleared.
-            if (currentLevel == level.timer)
+            // The clock is cleared to run after the fade, also for sorting when the timer stage
+            // ran out.
+            if (currentLevel == level.timer || currentLevel == level.sorting)
             {
                 timeEnd = false;
             }

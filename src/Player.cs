@@ -90,7 +90,12 @@ public class Player : MonoBehaviour
             cineMachine.m_YAxis.m_MaxSpeed = 0;
         }
 
-        // Gravity accumulates in velocity.y every frame the player is not picking.
+        // Gravity accumulates in velocity.y every frame the player is not picking, from 0 again
+        // while on the ground.
+        if (control.isGrounded && velocity.y < 0)
+        {
+            velocity.y = 0;
+        }
         velocity.y -= gravity * Time.deltaTime;
         control.Move(velocity * Time.deltaTime);
         

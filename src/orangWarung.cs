@@ -138,9 +138,9 @@ public class orangWarung : MonoBehaviour
 
     public IEnumerator ContextClue()
     {
-        // The item is picked by comparing harga with each price. If hargaSapu equals hargaWaktu,
-        // the broom branch is always taken.
-        if(harga == hargaSapu)
+        // The item is picked by comparing harga with each price, and the stage: the broom is only
+        // sold in organik, so equal prices still buy time in timer and sorting.
+        if(harga == hargaSapu && manager.currentLevel == level.organik)
         {
             orangWarungAnim.SetTrigger("buying");
             orangWarungAnim.ResetTrigger("idle");

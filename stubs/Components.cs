@@ -52,9 +52,13 @@ namespace UnityEngine
     /// <summary>Moves its object over a flat ground at y 0.</summary>
     public class CharacterController : Collider
     {
+        /// <summary>Whether the last Move touched the ground.</summary>
+        public bool isGrounded { get; private set; }
+
         public void Move(Vector3 motion)
         {
             Vector3 p = transform.position + motion;
+            isGrounded = p.y <= 0;
             if (p.y < 0) p.y = 0;
             transform.position = p;
         }

@@ -165,6 +165,7 @@ public class GameTests
         Assert.Contains("Status: 00/10", Do("go Daun1", "press Space", "wait 6"));
         Player.sapu = true;
         Assert.Contains("Status: 01/10", Do("go Daun2", "press Space", "wait 0.02"));
+        Do("wait 6");
 
         Scenes.Run.sampahNow = 10;
         var full = Do("go Anorganik1", "press Space");
@@ -237,7 +238,9 @@ public class GameTests
         InGame();
         HandIn();
         HandIn();
+        Manager.startingTime = 0.01f;
         var sorting = HandIn();
+        Assert.Contains("Timer: 04:00", sorting);
         Assert.Contains("Misi: Kumpulkan 5 Sampah Styrofoam", sorting);
         Assert.Null(GameObject.Find("Kardus1"));
         Assert.Contains("Misi: Kumpulkan 4 Sampah Styrofoam", Pick("Styrofoam1"));
