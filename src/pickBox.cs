@@ -25,7 +25,7 @@ public class pickBox : MonoBehaviour
     {
         // popUp is replaced only when a SoundManager object exists. Otherwise the serialized
         // reference is kept.
-        if(GameObject.Find("SoundManager") != false)
+        if(GameObject.Find("SoundManager") != null)
         {
             popUp = GameObject.Find("SoundManager").GetComponent<soundPlayer>();
         }

@@ -19,8 +19,6 @@ namespace UnityEngine
     {
         public string name;
 
-        /// <summary>True for an object that exists, as Unity's Object does.</summary>
-        public static implicit operator bool(Object o) => o is not null;
         public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !ReferenceEquals(a, b);
         public override bool Equals(object other) => ReferenceEquals(this, other);
