@@ -7,7 +7,7 @@ using Xunit;
 // The engine stand-in is one static world, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each job of the design played through the example's commands, then the rules under them.</summary>
+/// <summary>Each part of the game played through the example's commands, then the rules under them.</summary>
 public class GameTests
 {
     static string Do(params string[] commands)
@@ -35,7 +35,6 @@ public class GameTests
         return speaker;
     }
 
-    // 1
     [Fact]
     public void MainMenuHidesTheOpeningAndStartResetsTheRun()
     {
@@ -48,7 +47,6 @@ public class GameTests
         Assert.Contains("(sound: tombol)", speaker.ToString());
     }
 
-    // 2
     [Fact]
     public void HelpAndCreditOpenAndClose()
     {
@@ -65,7 +63,6 @@ public class GameTests
         Assert.DoesNotContain("CreditPanel", Do("click CreditBack"));
     }
 
-    // 3
     [Fact]
     public void ExitAsksFirst()
     {
@@ -81,7 +78,6 @@ public class GameTests
         Assert.True(Host.Ended);
     }
 
-    // 4
     [Fact]
     public void CutsceneLoadsTheGameAfterItsTimeOrAtOnceOnSkip()
     {
@@ -91,7 +87,6 @@ public class GameTests
         Assert.StartsWith("== Game ==", InGame());
     }
 
-    // 5
     [Fact]
     public void WalkingFollowsTheCameraFallsAndStopsWhilePicking()
     {
@@ -113,7 +108,6 @@ public class GameTests
         Assert.Contains("player (538.0", Do("wait 5", "walk 0 1 1"));
     }
 
-    // 6
     [Fact]
     public void PickingUpShowsTheNameAndFillsTheBag()
     {
@@ -185,7 +179,6 @@ public class GameTests
         Assert.Contains("Status: 00/15", wrong);
     }
 
-    // 7
     [Fact]
     public void HandingInPaysTheCoinsAndOpensTheNextStage()
     {
@@ -217,7 +210,6 @@ public class GameTests
         Assert.Equal(level.end, Manager.currentLevel);
     }
 
-    // 8
     [Fact]
     public void TimerCountsDownAndRunsOut()
     {
@@ -231,7 +223,6 @@ public class GameTests
         Assert.Contains("Misi: Waktu Habis! / Segera Buang Sampah Pada Tempatnya!", over);
     }
 
-    // 9
     [Fact]
     public void SortingCountsEachGroupThenShowsTheNextWithFreshTime()
     {
@@ -250,7 +241,6 @@ public class GameTests
         Assert.Contains("Misi: Kumpulkan 4 Sampah Kardus", Pick("Kardus1"));
     }
 
-    // 10
     [Fact]
     public void EndingShowsTheMessagePlaysMusicAndReturnsToTheMenu()
     {
@@ -278,7 +268,6 @@ public class GameTests
         Assert.Contains("EndScreen: Kerja bagus!", HandIn());
     }
 
-    // 11
     [Fact]
     public void PauseStopsTimeUntilResumedAndMenuNeedsTwoPresses()
     {
@@ -302,7 +291,6 @@ public class GameTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    // 12
     [Fact]
     public void ShopSellsTheBroomThenExtraTime()
     {
@@ -345,7 +333,6 @@ public class GameTests
         Assert.DoesNotContain("BuyWaktu", Do("wait 0.02"));
     }
 
-    // 13
     [Fact]
     public void NpcTalksOnSpaceStopsWalkingNearAndCloses()
     {
@@ -360,7 +347,6 @@ public class GameTests
         Assert.DoesNotContain("Dialog", Do("go Laut"));
     }
 
-    // 14
     [Fact]
     public void HudCountsTheBag()
     {
@@ -370,7 +356,6 @@ public class GameTests
         Assert.Contains("Status: 03/10", Pick("Anorganik3"));
     }
 
-    // 15
     [Fact]
     public void MinimapStaysAboveThePlayerFacingItsHeading()
     {
@@ -380,7 +365,6 @@ public class GameTests
         Assert.Contains("minimap (525.5, 50.0, 314.6) yaw 90", screen);
     }
 
-    // 16
     [Fact]
     public void SeaGetsLouderNearby()
     {
