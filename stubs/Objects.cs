@@ -18,11 +18,6 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-
-        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b);
-        public static bool operator !=(Object a, Object b) => !ReferenceEquals(a, b);
-        public override bool Equals(object other) => ReferenceEquals(this, other);
-        public override int GetHashCode() => base.GetHashCode();
     }
 
     public class ScriptableObject : Object
